@@ -42,6 +42,7 @@ public class Player : MonoBehaviour {
 		hpBar.fillAmount = curHP / maxHP;
 		if (curHP<=0)
 		{
+			LabSelect.Instance.ShowEndGame();
 		}
 	}			
 

@@ -27,6 +27,10 @@ public class ShopController : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		Instance = this;
+		if (clearPrefsOnStart)
+		{
+			PlayerPrefs.DeleteAll();
+		}
 		// No saved value means 0 currency.
 		currency = PlayerPrefs.GetInt("shopcurrency", 0);
 		UpdateCurrencyUI();
