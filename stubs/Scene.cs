@@ -14,11 +14,9 @@ namespace UnityEngine
 
 		public virtual string name { get; set; }
 
-		internal virtual bool gone { get { return destroyed; } }
-
 		public static implicit operator bool(Object o)
 		{
-			return o != null && !o.gone;
+			return o != null && !o.destroyed;
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
@@ -37,14 +35,8 @@ namespace UnityEngine
 
 		public static void DestroyImmediate(Object obj)
 		{
-			obj.destroyed = true;
-			Component component = obj as Component;
-			if (component != null)
-			{
-				component.gameObject.components.Remove(component);
-				return;
-			}
 			GameObject g = (GameObject)obj;
+			g.destroyed = true;
 			g.Refresh();
 			g.transform.Detach();
 		}
@@ -74,11 +66,6 @@ namespace UnityEngine
 			transform = new Transform { gameObject = this };
 			components.Add(transform);
 			transform.Attach(null);
-		}
-
-		internal override bool gone
-		{
-			get { return destroyed || transform.parent != null && transform.parent.gameObject.gone; }
 		}
 
 		public bool activeInHierarchy
@@ -188,8 +175,6 @@ namespace UnityEngine
 			get { return gameObject.name; }
 			set { gameObject.name = value; }
 		}
-
-		internal override bool gone { get { return destroyed || gameObject.gone; } }
 
 		public T GetComponent<T>()
 		{
