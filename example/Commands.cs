@@ -25,8 +25,8 @@ public static class Commands
 			switch (words[0])
 			{
 				case "call": Call(Find(words[1]), words[2], words.Skip(3).ToArray()); break;
-				case "enter": Find(words[1]).SendMessage("OnTriggerEnter", Find("Player").GetComponent<Collider>()); break;
-				case "exit": Find(words[1]).SendMessage("OnTriggerExit", Find("Player").GetComponent<Collider>()); break;
+				case "enter":
+				case "exit": Find(words[1]).SendMessage(words[0] == "enter" ? "OnTriggerEnter" : "OnTriggerExit", Find("Player").GetComponent<Collider>()); break;
 				case "wait": Wait(float.Parse(words[1], CultureInfo.InvariantCulture)); break;
 				case "show": Show(Find(words[1])); break;
 				default: Console.WriteLine("Unknown command: " + words[0]); break;
