@@ -158,7 +158,11 @@ namespace UnityEngine
 				copy.components.Add(k);
 			}
 			foreach (Transform child in transform.children)
-				child.gameObject.Clone(child.name).transform.Attach(copy.transform);
+			{
+				Transform childCopy = child.gameObject.Clone(child.name).transform;
+				childCopy.Detach();
+				childCopy.Attach(copy.transform);
+			}
 			return copy;
 		}
 	}
