@@ -42,7 +42,10 @@ public class ShopListItem : MonoBehaviour {
 	void OnDisable()
 	{
 		// Hides the shared lock overlay whenever any list item is disabled.
-		sc.CloseLockUI();
+		if (sc != null)
+		{
+			sc.CloseLockUI();
+		}
 	}
 
 	// Use this for initialization

@@ -186,6 +186,8 @@ public class SoundPlayer : MonoBehaviour {
 	//instantiate new audiosource object for playing sounds of the same loop clips
 	void CreateLoopObject(AudioClip clip, string postfix)
 	{
+		// A postfix that is already playing is stopped first, so the new clip takes its place.
+		StopLoopSound(postfix);
 		GameObject newObject = new GameObject();
 		newObject.transform.parent = transform;
 		newObject.AddComponent<AudioSource>();
@@ -194,8 +196,6 @@ public class SoundPlayer : MonoBehaviour {
 		newObject.GetComponent<AudioSource>().clip = sounds[clip.name];
 		newObject.GetComponent<AudioSource>().loop = true;
 		newObject.GetComponent<AudioSource>().Play();
-		// A postfix already in the list makes Add throw after the object has started playing. Stop
-		// that postfix first.
 		loopObjectsList.Add(postfix, newObject);
 	}
 	

@@ -171,6 +171,8 @@ public class TrainAudioPlayer : MonoBehaviour {
 //instantiate new audiosource object for playing sounds of the same loop clips
 void CreateLoopObject(AudioClip clip, string postfix)
 {
+	// A postfix that is already playing is stopped first, so the new clip takes its place.
+	StopLoopSound(postfix);
 	GameObject newObject = new GameObject();
 	newObject.transform.parent = transform;
 	newObject.AddComponent<AudioSource>();
@@ -179,7 +181,6 @@ void CreateLoopObject(AudioClip clip, string postfix)
 	newObject.GetComponent<AudioSource>().clip = sounds[clip.name];
 	newObject.GetComponent<AudioSource>().loop = true;
 	newObject.GetComponent<AudioSource>().Play();
-	// A reused postfix makes Add throw after the new object is already playing.
 	loopObjectsList.Add(postfix, newObject);
 }
 

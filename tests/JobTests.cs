@@ -234,6 +234,9 @@ public class JobTests
 		Assert.Equal(0, Get<ShopItem>("ShopItem0").currentQuantity);
 		Assert.Equal(50, PlayerPrefs.GetInt("shopcurrency", 0));
 		Assert.True(Active("Lock"));
+		// a list item with no shop in the scene
+		ShopController.Instance = null;
+		Assert.DoesNotContain("Exception", Output(() => new GameObject("Alone").AddComponent<ShopListItem>().gameObject.SetActive(false)));
 	}
 
 	[Fact]
@@ -333,9 +336,11 @@ public class JobTests
 		Assert.False(enemy.GetComponent<AudioSource>().mute);
 		Assert.Equal(new[] { 2f, 1f }, new[] { loop.pitch, enemy.GetComponent<AudioSource>().pitch });
 		Assert.Equal(new[] { 0.5f, 0.5f }, new[] { loop.volume, enemy.GetComponent<AudioSource>().volume });
+		sound.PlayLoopSound(Commands.Clip("success"), 0, "enemy");
 		sound.StopLoopSound("enemy");
 		Engine.Frame(0.1f);
 		Assert.False(enemy);
+		Assert.Null(Find("LoopSoundObject_enemy"));
 		sound.PlayLoopSound(Commands.Clip("deny"), 1);
 		Commands.Wait(0.5f);
 		sound.StopLoopSound();
@@ -357,6 +362,7 @@ public class JobTests
 		Assert.Null(Find("OneShotObject_deny"));
 		train.PlayLoopSound(Commands.Clip("success"), 0, "wheels");
 		Assert.True(Get<AudioSource>("LoopSoundObject_wheels").isPlaying);
+		train.PlayLoopSound(Commands.Clip("deny"), 0, "wheels");
 		train.StopLoopSound("wheels");
 		Engine.Frame(0.1f);
 		Assert.Null(Find("LoopSoundObject_wheels"));
