@@ -8,11 +8,11 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each job of the scripts in the example's scene, driven as the engine and the buttons drive it.
+/// What the scripts do in the example's scene, driven as the engine and the buttons drive it.
 /// </summary>
-public class JobTests
+public class SceneTests
 {
-	public JobTests()
+	public SceneTests()
 	{
 		PlayerPrefs.DeleteAll();
 	}
